@@ -1,11 +1,17 @@
 using global::System;
+using global::System.Collections.Concurrent;
 using global::System.Collections.Generic;
 using global::System.ComponentModel;
 using global::System.Data;
 using global::System.Diagnostics;
 using global::System.Drawing;
+using global::System.Globalization;
 using global::System.IO;
 using global::System.Linq;
+using global::System.Net;
+using global::System.Net.Http;
+using global::System.Net.Sockets;
+using global::System.Runtime.InteropServices;
 using global::System.Security.Cryptography;
 using global::System.Text;
 using global::System.Threading;
@@ -467,7 +473,10 @@ namespace QLTK_Gốc
 			int startY = 0;
 			int offsetY = 2;
 			int screenWidth = Screen.PrimaryScreen.Bounds.Width;
-			Process[] allProcesses = Process.GetProcesses();
+			Process[] allProcesses = Process.GetProcessesByName(isFileGame.Split(new char[]
+			{
+				'.'
+			})[0]);
 			var processes = (from p in allProcesses
 				where p.ProcessName == isFileGame.Split(new char[]
 				{
@@ -538,7 +547,7 @@ namespace QLTK_Gốc
 				if (process2 != null && process2.ProcessName == isFileGame.Split(new char[]
 				{
 					'.'
-				})[0] && (!process2.Responding || process2.MainWindowTitle.ToString().Contains("Oops")))
+				})[0] && process2.MainWindowHandle != IntPtr.Zero && (!process2.Responding || process2.MainWindowTitle.ToString().Contains("Oops")))
 				{
 					try
 					{
@@ -833,6 +842,423 @@ namespace QLTK_Gốc
 				flag = false;
 				return flag;
 			}
+		}
+
+		private bool CheckOnlineRut(int index)
+		{
+			bool flag = false;
+			try
+			{
+				if (dgvAccRut.Rows[index].Cells[13].Value != null)
+				{
+					List<Process> list = Process.GetProcessesByName(isFileGame.Split(new char[]
+					{
+						'.'
+					})[0]).ToList();
+					return list.Any((Process p) => p.Id == int.Parse(dgvAccRut.Rows[index].Cells[13].Value.ToString()));
+				}
+				return false;
+			}
+			catch (Exception)
+			{
+				flag = false;
+				return flag;
+			}
+		}
+
+		private string isFileGame;
+
+		private string isFileAccount = "Data/account.txt";
+
+		private int isPort;
+
+		private string isBotApi;
+
+		private string isChatId;
+
+		private string isMessageId;
+
+		private bool isStart;
+
+		private int isIndex;
+
+		private Database _database;
+
+		private static readonly HttpClient isHttp = new HttpClient();
+
+		private ConcurrentDictionary<int, string[]> isInfo = new ConcurrentDictionary<int, string[]>();
+
+		private ConcurrentDictionary<int, StreamWriter> isClient = new ConcurrentDictionary<int, StreamWriter>();
+
+		private ConcurrentQueue<string[]> isNap = new ConcurrentQueue<string[]>();
+
+		private ConcurrentQueue<string[]> isKetQua = new ConcurrentQueue<string[]>();
+
+		private static readonly IntPtr HWND_TOP = IntPtr.Zero;
+
+		public struct RECT
+		{
+			public int Left;
+
+			public int Top;
+
+			public int Right;
+
+			public int Bottom;
+		}
+
+		[DllImport("user32.dll")]
+		private static extern bool IsWindowVisible(IntPtr hWnd);
+
+		[DllImport("user32.dll")]
+		private static extern bool GetWindowRect(IntPtr hWnd, out RECT lpRect);
+
+		[DllImport("user32.dll")]
+		private static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags);
+
+		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
+		private static extern bool SetWindowText(IntPtr hWnd, string lpString);
+
+		public Form1()
+		{
+			InitializeComponent();
+		}
+
+		private void CreatePath()
+		{
+			Directory.CreateDirectory("Data");
+		}
+
+		private void LoadSetting()
+		{
+			try
+			{
+				string[] array = File.ReadAllLines("Info/setting.txt");
+				isFileGame = array[0];
+				tbLuongNap.Text = array[1];
+				tbLuongRut.Text = array[2];
+				isPort = int.Parse(array[3]);
+				_database = new Database(array[4]);
+				isBotApi = array[5];
+				isChatId = array[6];
+				isMessageId = array[7];
+			}
+			catch (Exception)
+			{
+				MessageBox.Show("Lỗi tải cài đặt.", "Thông báo.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			}
+		}
+
+		private void WriteAccount()
+		{
+			lock (dgvAcc)
+			{
+				List<string> list = new List<string>();
+				foreach (DataGridViewRow row in dgvAcc.Rows)
+				{
+					list.Add(row.Cells[1].Value + "|" + Encrypt(row.Cells[2].Value.ToString(), "ACCOUNT_FILE_KEY_PLACEHOLDER") + "|" + Encrypt(row.Cells[3].Value.ToString(), "ACCOUNT_FILE_KEY_PLACEHOLDER") + "|" + row.Cells[4].Value + "|" + row.Cells[5].Value);
+				}
+				File.WriteAllLines(isFileAccount, list);
+			}
+		}
+
+		private bool CheckAdd()
+		{
+			int min;
+			int max;
+			return string.IsNullOrEmpty(tbAcc.Text) || string.IsNullOrEmpty(tbPass.Text) || string.IsNullOrEmpty(cbVuTru.Text) || (!rbNoProxy.Checked && tbProxy.Text.Split(new char[]
+			{
+				':'
+			}).Length != 4) || (cbTKLo.Checked && (!int.TryParse(tbTKLoMin.Text, out min) || !int.TryParse(tbTKLoMax.Text, out max) || min > max));
+		}
+
+		private void btnAddAccount_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (CheckAdd())
+				{
+					MessageBox.Show("Vui lòng kiểm tra lại.", "Thông báo.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					return;
+				}
+				int min = cbTKLo.Checked ? int.Parse(tbTKLoMin.Text) : 0;
+				int max = cbTKLo.Checked ? int.Parse(tbTKLoMax.Text) : 0;
+				for (int i = min; i <= max; i++)
+				{
+					dgvAcc.Rows.Add(false, (dgvAcc.Rows.Count + 1).ToString(), tbAcc.Text + (cbTKLo.Checked ? i.ToString() : ""), tbPass.Text, cbVuTru.Text, (!rbNoProxy.Checked) ? (rbHttp.Checked ? "HTTP:" : "SOCKS5:") + tbProxy.Text : "");
+				}
+				WriteAccount();
+				MessageBox.Show("Thêm tài khoản thành công.", "Thông báo.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			}
+			catch (Exception)
+			{
+				MessageBox.Show("Thêm tài khoản thất bại.", "Thông báo.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			}
+		}
+
+		private void LoadAccountNap()
+		{
+			LoadAccountBot(dgvAccNap, "Data/accountnap.txt");
+		}
+
+		private void LoadAccountRut()
+		{
+			LoadAccountBot(dgvAccRut, "Data/accountrut.txt");
+		}
+
+		private void LoadAccountBot(DataGridView dgv, string file)
+		{
+			lock (dgv)
+			{
+				dgv.Rows.Clear();
+				try
+				{
+					if (File.Exists(file))
+					{
+						foreach (string line in File.ReadAllLines(file))
+						{
+							if (!string.IsNullOrEmpty(line))
+							{
+								string[] array = line.Split(new char[]
+								{
+									'|'
+								});
+								dgv.Rows.Add(false, array[0], Decrypt(array[1], "ACCOUNT_FILE_KEY_PLACEHOLDER"), Decrypt(array[2], "ACCOUNT_FILE_KEY_PLACEHOLDER"), array[3], array[4], null, null, null, null, array[5], array[6]);
+							}
+						}
+					}
+				}
+				catch (Exception)
+				{
+					MessageBox.Show("Lỗi tải tài khoản.", "Thông báo.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				}
+			}
+		}
+
+		private void btnRun_Click(object sender, EventArgs e)
+		{
+			btnRun.Text = ((btnRun.Text == "Run") ? "Stop" : "Run");
+			isStart = btnRun.Text == "Stop";
+		}
+
+		private void Ui(Action action)
+		{
+			if (InvokeRequired)
+			{
+				Invoke(action);
+				return;
+			}
+			action();
+		}
+
+		private string[] GetInfo(DataGridViewRow row, int cell)
+		{
+			string[] info = null;
+			int pid;
+			if (int.TryParse(Convert.ToString(row.Cells[cell].Value), out pid))
+			{
+				isInfo.TryGetValue(pid, out info);
+			}
+			return info;
+		}
+
+		private string VuTru(string text)
+		{
+			return (text == "Vũ trụ 8" || text == "Vũ trụ 9" || text == "Vũ trụ 10") ? "Vũ trụ 8 9 10" : text;
+		}
+
+		private Task Login(int index, int type)
+		{
+			DataGridViewRow row = ((type == 0) ? dgvAcc : ((type == 1) ? dgvAccNap : dgvAccRut)).Rows[index];
+			Process process = Process.Start(new ProcessStartInfo(Path.GetFullPath(isFileGame), isPort + " \"" + row.Cells[2].Value + "|" + row.Cells[3].Value + "|" + row.Cells[4].Value + "|" + row.Cells[5].Value + "\"")
+			{
+				UseShellExecute = false
+			});
+			Ui(delegate
+			{
+				row.Cells[(type == 0) ? 7 : 13].Value = process.Id;
+			});
+			Log1("Đăng nhập " + row.Cells[2].Value + " (" + row.Cells[4].Value + "), PID " + process.Id + ".");
+			return Task.CompletedTask;
+		}
+
+		private void StartServer()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, isPort);
+			listener.Start();
+			Task.Run(async delegate
+			{
+				while (true)
+				{
+					TcpClient client = await listener.AcceptTcpClientAsync();
+					Task task = Task.Run(() => ReadClient(client));
+				}
+			});
+		}
+
+		private async Task ReadClient(TcpClient client)
+		{
+			int pid = 0;
+			try
+			{
+				StreamReader reader = new StreamReader(client.GetStream());
+				StreamWriter writer = new StreamWriter(client.GetStream())
+				{
+					AutoFlush = true
+				};
+				string line;
+				while ((line = await reader.ReadLineAsync()) != null)
+				{
+					string[] array = line.Split(new char[]
+					{
+						'|'
+					});
+					pid = int.Parse(array[0]);
+					isClient[pid] = writer;
+					if (array[1] == "info")
+					{
+						isInfo[pid] = array;
+					}
+					else if (array[1] == "nap")
+					{
+						isNap.Enqueue(array);
+					}
+					else if (array[1] == "kq")
+					{
+						isKetQua.Enqueue(array);
+					}
+				}
+			}
+			catch (Exception)
+			{
+			}
+			isInfo.TryRemove(pid, out string[] info);
+			isClient.TryRemove(pid, out StreamWriter removed);
+			client.Close();
+		}
+
+		private void UpdateInfoMe()
+		{
+			Ui(delegate
+			{
+				foreach (DataGridViewRow row in dgvAcc.Rows)
+				{
+					string[] info = GetInfo(row, 7);
+					if (info != null)
+					{
+						row.Cells[6].Value = info[2];
+					}
+				}
+				foreach (DataGridView dgv in new DataGridView[] { dgvAccNap, dgvAccRut })
+				{
+					foreach (DataGridViewRow row in dgv.Rows)
+					{
+						string[] info = GetInfo(row, 13);
+						if (info != null)
+						{
+							row.Cells[12].Value = string.Format(CultureInfo.InvariantCulture, "{0:N0}/{1:N0}", long.Parse(info[4]), long.Parse(info[5])).Replace(",", ".");
+							row.Cells[14].Value = info[2];
+							row.Cells[15].Value = info[3];
+						}
+					}
+				}
+			});
+		}
+
+		private void CheckBotStatus()
+		{
+			foreach (DataGridView dgv in new DataGridView[] { dgvAccNap, dgvAccRut })
+			{
+				foreach (DataGridViewRow row in dgv.Rows)
+				{
+					string[] info = GetInfo(row, 13);
+					long vang;
+					long thoi;
+					if (info == null || !long.TryParse(Convert.ToString(row.Cells[10].Value), out vang) || !long.TryParse(Convert.ToString(row.Cells[11].Value), out thoi))
+					{
+						continue;
+					}
+					if ((dgv == dgvAccNap) ? (long.Parse(info[5]) > vang || long.Parse(info[4]) > thoi) : (long.Parse(info[5]) < vang || long.Parse(info[4]) < thoi))
+					{
+						try
+						{
+							Process.GetProcessById(int.Parse(info[0])).Kill();
+						}
+						catch (Exception)
+						{
+						}
+						Log1("Kết thúc " + row.Cells[2].Value + " (" + info[4] + " thỏi, " + info[5] + " vàng).");
+					}
+				}
+			}
+		}
+
+		private async Task EditPinGroup()
+		{
+			string text = "";
+			foreach (DataGridViewRow row in dgvAccNap.Rows)
+			{
+				string[] info = GetInfo(row, 13);
+				if (info != null)
+				{
+					text = text + row.Cells[4].Value + ": " + info[2] + " - " + info[3] + "\n";
+				}
+			}
+			try
+			{
+				await isHttp.PostAsync(isBotApi + "/editMessageText", new FormUrlEncodedContent(new Dictionary<string, string>
+				{
+					{ "chat_id", isChatId },
+					{ "message_id", isMessageId },
+					{ "text", text }
+				}));
+			}
+			catch (Exception)
+			{
+				Log1("Sửa tin ghim thất bại.");
+			}
+		}
+
+		private async Task XuLyNap()
+		{
+			string[] array;
+			while (isNap.TryDequeue(out array))
+			{
+				await _database.AddNap(array[2], array[3], long.Parse(array[4]), long.Parse(array[5]));
+				Log2(array[2] + ": " + array[3] + " nạp " + array[4] + " thỏi, " + array[5] + " vàng.");
+			}
+		}
+
+		private async Task XuLyRut()
+		{
+			foreach (object[] rut in await _database.GetRut())
+			{
+				foreach (DataGridViewRow row in dgvAccRut.Rows)
+				{
+					string[] info = GetInfo(row, 13);
+					if (info == null || VuTru(Convert.ToString(row.Cells[4].Value)) != VuTru(rut[1].ToString()) || long.Parse(info[4]) < (long)rut[3] || long.Parse(info[5]) < (long)rut[4])
+					{
+						continue;
+					}
+					isClient[int.Parse(info[0])].WriteLine("rut|" + rut[2] + "|" + rut[3] + "|" + rut[4]);
+					info[4] = (long.Parse(info[4]) - (long)rut[3]).ToString();
+					info[5] = (long.Parse(info[5]) - (long)rut[4]).ToString();
+					await _database.SetRut((int)rut[0]);
+					Log3(rut[1] + ": " + info[2] + " rút " + rut[3] + " thỏi, " + rut[4] + " vàng cho " + rut[2] + ".");
+					break;
+				}
+			}
+		}
+
+		private Task XuLyKetQua()
+		{
+			string[] array;
+			while (isKetQua.TryDequeue(out array))
+			{
+				Log4("Phiên " + array[2] + ": " + array[3] + ".");
+				_database.AddKetQua(array[2], int.Parse(array[3]));
+			}
+			return Task.CompletedTask;
 		}
 	}
 }

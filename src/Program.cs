@@ -1,0 +1,15 @@
+using global::System;
+using global::System.Windows.Forms;
+
+namespace QLTK_Gốc
+{
+	internal static class Program
+	{
+		[STAThread]
+		private static void Main()
+		{
+			Application.EnableVisualStyles();
+			Application.Run(new Form1());
+		}
+	}
+}
