@@ -65,7 +65,7 @@ namespace QLTK_Gốc
 			foreach (KeyValuePair<string, int> item in ketQua)
 			{
 				await Query("INSERT IGNORE INTO ketqua_csmm (phien, so) VALUES (@p0, @p1)", item.Key, item.Value);
-				ketQua.TryRemove(item.Key, out int so);
+				ketQua.TryRemove(item.Key, out _);
 			}
 		}
 	}

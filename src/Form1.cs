@@ -1091,7 +1091,7 @@ namespace QLTK_Gốc
 				while (true)
 				{
 					TcpClient client = await listener.AcceptTcpClientAsync();
-					Task task = Task.Run(() => ReadClient(client));
+					_ = ReadClient(client);
 				}
 			});
 		}
@@ -1132,8 +1132,8 @@ namespace QLTK_Gốc
 			catch (Exception)
 			{
 			}
-			isInfo.TryRemove(pid, out string[] info);
-			isClient.TryRemove(pid, out StreamWriter removed);
+			isInfo.TryRemove(pid, out _);
+			isClient.TryRemove(pid, out _);
 			client.Close();
 		}
 

@@ -31,7 +31,7 @@ public class Form1Tests
 
 	private T Get<T>(string name)
 	{
-		return (T)typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Static).GetValue(form);
+		return (T)typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 	}
 
 	private void Set(string name, object value)
@@ -121,7 +121,7 @@ public class Form1Tests
 		}
 		Assert.Null(dgvAccNap.Rows[0].Cells[13].Value);
 		Process rut = Process.GetProcessById((int)dgvAccRut.Rows[0].Cells[13].Value);
-		Assert.Equal(new[] { "Game" }, Process.GetProcessesByName("Game").Where(p => p.Id == (int)dgvAcc.Rows[0].Cells[7].Value || p.Id == (int)dgvAccNap.Rows[1].Cells[13].Value).Select(p => p.ProcessName).Distinct());
+		Assert.Equal(2, Process.GetProcessesByName("Game").Count(p => p.Id == (int)dgvAcc.Rows[0].Cells[7].Value || p.Id == (int)dgvAccNap.Rows[1].Cells[13].Value));
 		File.WriteAllText("nap2.txt", "map|Đảo\nnap|khách|1234|5\n");
 		await Task.Delay(2500);
 		Call("UpdateInfoMe");
