@@ -391,7 +391,7 @@ namespace QLTK_Gốc
 					UpdateInfoMe();
 					if (btnRun.Text == "Stop")
 					{
-						await AutoLogin();
+						await (Task)Invoke(new Func<Task>(AutoLogin));
 					}
 					await Task.Delay(100);
 				}

@@ -130,6 +130,24 @@ public class Form1Tests
 		Call("CheckBotStatus");
 		Assert.True(rut.WaitForExit(3000));
 		Assert.False(Process.GetProcessById((int)dgvAccNap.Rows[1].Cells[13].Value).HasExited);
+		// Accounts deleted while the login loop runs: no error box from update.
+		Assert.NotEqual(IntPtr.Zero, form.Handle);
+		Get<Button>("btnRun").Text = "Stop";
+		new System.Threading.Thread(delegate() { Call("update"); }) { IsBackground = true }.Start();
+		for (int round = 0; round < 5; round++)
+		{
+			for (int i = 0; i < 50; i++)
+			{
+				dgvAcc.Rows.Add(true, "", "kq", "mk", "Vũ trụ 1", "", null, dgvAcc.Rows[0].Cells[7].Value);
+			}
+			while (dgvAcc.Rows.Count > 1)
+			{
+				dgvAcc.Rows.RemoveAt(dgvAcc.Rows.Count - 1);
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(3);
+			}
+		}
+		Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Text == "Notification");
 	}
 
 	[Fact]
