@@ -1,7 +1,7 @@
-using global::System.Collections.Concurrent;
-using global::System.Collections.Generic;
-using global::System.Threading.Tasks;
-using global::MySqlConnector;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using MySqlConnector;
 
 namespace QLTK_Gốc
 {

@@ -1,6 +1,6 @@
-using global::System.ComponentModel;
-using global::System.Drawing;
-using global::System.Windows.Forms;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace QLTK_Gốc
 {

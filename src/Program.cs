@@ -1,5 +1,5 @@
-using global::System;
-using global::System.Windows.Forms;
+using System;
+using System.Windows.Forms;
 
 namespace QLTK_Gốc
 {
