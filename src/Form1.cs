@@ -547,7 +547,7 @@ namespace QLTK_Gốc
 				if (process2 != null && process2.ProcessName == isFileGame.Split(new char[]
 				{
 					'.'
-				})[0] && process2.MainWindowHandle != IntPtr.Zero && (!process2.Responding || process2.MainWindowTitle.ToString().Contains("Oops")))
+				})[0] && process2.MainWindowHandle != IntPtr.Zero && (!process2.Responding || process2.MainWindowTitle.Contains("Oops")))
 				{
 					try
 					{
@@ -588,8 +588,6 @@ namespace QLTK_Gốc
 				object vMaxThoi = dgvAccNap.Rows[i].Cells[11].Value;
 				object vInfo = dgvAccNap.Rows[i].Cells[12].Value;
 				object vServer = dgvAccNap.Rows[i].Cells[4].Value;
-				object vName = dgvAccNap.Rows[i].Cells[14].Value;
-				object vMap = dgvAccNap.Rows[i].Cells[15].Value;
 				if (string.IsNullOrEmpty(Convert.ToString(vMaxVang)) || string.IsNullOrEmpty(Convert.ToString(vMaxThoi)) || string.IsNullOrEmpty(Convert.ToString(vServer)))
 				{
 					continue;
@@ -671,8 +669,6 @@ namespace QLTK_Gốc
 				object vMinThoi = dgvAccRut.Rows[i].Cells[11].Value;
 				object vInfo = dgvAccRut.Rows[i].Cells[12].Value;
 				object vServer = dgvAccRut.Rows[i].Cells[4].Value;
-				object vName = dgvAccRut.Rows[i].Cells[14].Value;
-				object vMap = dgvAccRut.Rows[i].Cells[15].Value;
 				if (string.IsNullOrEmpty(Convert.ToString(vMinVang)) || string.IsNullOrEmpty(Convert.ToString(vMinThoi)) || string.IsNullOrEmpty(Convert.ToString(vServer)))
 				{
 					continue;
@@ -802,7 +798,6 @@ namespace QLTK_Gốc
 
 		private bool CheckOnline(int index)
 		{
-			bool flag = false;
 			try
 			{
 				if (dgvAcc.Rows[index].Cells[7].Value != null)
@@ -817,14 +812,12 @@ namespace QLTK_Gốc
 			}
 			catch (Exception)
 			{
-				flag = false;
-				return flag;
+				return false;
 			}
 		}
 
 		private bool CheckOnlineNap(int index)
 		{
-			bool flag = false;
 			try
 			{
 				if (dgvAccNap.Rows[index].Cells[13].Value != null)
@@ -839,14 +832,12 @@ namespace QLTK_Gốc
 			}
 			catch (Exception)
 			{
-				flag = false;
-				return flag;
+				return false;
 			}
 		}
 
 		private bool CheckOnlineRut(int index)
 		{
-			bool flag = false;
 			try
 			{
 				if (dgvAccRut.Rows[index].Cells[13].Value != null)
@@ -861,8 +852,7 @@ namespace QLTK_Gốc
 			}
 			catch (Exception)
 			{
-				flag = false;
-				return flag;
+				return false;
 			}
 		}
 
