@@ -46,7 +46,7 @@ namespace QLTK_Gốc
 
 		private Button btnAddAccount = new Button();
 
-		private Button btbEditAccount = new Button();
+		private Button btnEditAccount = new Button();
 
 		private Button btnDeleteAccount = new Button();
 
@@ -95,7 +95,7 @@ namespace QLTK_Gốc
 			Put(tabAcc, tbTKLoMin, null, 70, 370, 60);
 			Put(tabAcc, tbTKLoMax, null, 135, 370, 60);
 			Put(tabAcc, btnAddAccount, "Thêm", 5, 400, 80);
-			Put(tabAcc, btbEditAccount, "Sửa", 90, 400, 80);
+			Put(tabAcc, btnEditAccount, "Sửa", 90, 400, 80);
 			Put(tabAcc, btnDeleteAccount, "Xóa", 175, 400, 80);
 			dgvAccNap = BotTab(tabNap, cbVuTruNap, tbLuongNap, "max");
 			dgvAccRut = BotTab(tabRut, cbVuTruRut, tbLuongRut, "min");
@@ -116,7 +116,7 @@ namespace QLTK_Gốc
 			rbHttp.CheckedChanged += rbHttp_CheckedChanged;
 			rbSocks5.CheckedChanged += rbSocks5_CheckedChanged;
 			btnAddAccount.Click += btnAddAccount_Click;
-			btbEditAccount.Click += btbEditAccount_Click;
+			btnEditAccount.Click += btnEditAccount_Click;
 			btnDeleteAccount.Click += btnDeleteAccount_Click;
 			btnRun.Click += btnRun_Click;
 		}

@@ -97,7 +97,7 @@ namespace QLTK_Gốc
 			tbPass.PasswordChar = ((!cbHidePass.Checked) ? '\0' : '*');
 		}
 
-		private void btbEditAccount_Click(object sender, EventArgs e)
+		private void btnEditAccount_Click(object sender, EventArgs e)
 		{
 			try
 			{

@@ -81,7 +81,7 @@ public class Form1Tests
 		Get<TextBox>("tbAcc").Text = "binh";
 		Get<RadioButton>("rbHttp").Checked = true;
 		Get<TextBox>("tbProxy").Text = "1.2.3.4:80:u:p";
-		Click("btbEditAccount_Click");
+		Click("btnEditAccount_Click");
 		Assert.DoesNotContain("binh", File.ReadAllText("Data/account.txt"));
 		Form1Tests other = new Form1Tests();
 		other.Call("LoadAccount");
