@@ -71,16 +71,16 @@ namespace QLTK_Gốc
 				{
 					if (File.Exists(isFileAccount))
 					{
-						string[] array = File.ReadAllLines(isFileAccount);
-						for (int i = 0; i < array.Length; i++)
+						string[] lines = File.ReadAllLines(isFileAccount);
+						for (int i = 0; i < lines.Length; i++)
 						{
-							if (!string.IsNullOrEmpty(array[i]))
+							if (!string.IsNullOrEmpty(lines[i]))
 							{
-								string[] array2 = array[i].Split(new char[]
+								string[] array = lines[i].Split(new char[]
 								{
 									'|'
 								});
-								dgvAcc.Rows.Add(false, array2[0], Decrypt(array2[1], "ACCOUNT_FILE_KEY_PLACEHOLDER"), Decrypt(array2[2], "ACCOUNT_FILE_KEY_PLACEHOLDER"), array2[3], array2[4]);
+								dgvAcc.Rows.Add(false, array[0], Decrypt(array[1], "ACCOUNT_FILE_KEY_PLACEHOLDER"), Decrypt(array[2], "ACCOUNT_FILE_KEY_PLACEHOLDER"), array[3], array[4]);
 							}
 						}
 					}
@@ -542,16 +542,16 @@ namespace QLTK_Gốc
 					currentY += windowHeight + offsetY;
 				}
 			}
-			Parallel.ForEach(allProcesses, delegate(Process process2)
+			Parallel.ForEach(allProcesses, delegate(Process process)
 			{
-				if (process2 != null && process2.ProcessName == isFileGame.Split(new char[]
+				if (process != null && process.ProcessName == isFileGame.Split(new char[]
 				{
 					'.'
-				})[0] && process2.MainWindowHandle != IntPtr.Zero && (!process2.Responding || process2.MainWindowTitle.Contains("Oops")))
+				})[0] && process.MainWindowHandle != IntPtr.Zero && (!process.Responding || process.MainWindowTitle.Contains("Oops")))
 				{
 					try
 					{
-						process2.Kill();
+						process.Kill();
 					}
 					catch (Exception)
 					{
@@ -592,30 +592,30 @@ namespace QLTK_Gốc
 				{
 					continue;
 				}
-				string text = Convert.ToString(vServer);
-				if (text == "Vũ trụ 8" || text == "Vũ trụ 9" || text == "Vũ trụ 10")
+				string server = Convert.ToString(vServer);
+				if (server == "Vũ trụ 8" || server == "Vũ trụ 9" || server == "Vũ trụ 10")
 				{
-					text = "Vũ trụ 8 9 10";
+					server = "Vũ trụ 8 9 10";
 				}
-				if (dataServerNap.ContainsKey(text) && dataServerNap[text] >= luongNap)
+				if (dataServerNap.ContainsKey(server) && dataServerNap[server] >= luongNap)
 				{
 					continue;
 				}
-				string text2 = Convert.ToString(vInfo);
-				if (string.IsNullOrEmpty(text2))
+				string info = Convert.ToString(vInfo);
+				if (string.IsNullOrEmpty(info))
 				{
 					if (!CheckOnlineNap(i))
 					{
 						idLogin = i;
 						break;
 					}
-					if (dataServerNap.ContainsKey(text))
+					if (dataServerNap.ContainsKey(server))
 					{
-						dataServerNap[text] += 1;
+						dataServerNap[server] += 1;
 					}
 					else
 					{
-						dataServerNap.Add(text, 1);
+						dataServerNap.Add(server, 1);
 					}
 					continue;
 				}
@@ -623,7 +623,7 @@ namespace QLTK_Gốc
 				long thoi;
 				try
 				{
-					string[] array = text2.Split(new char[]
+					string[] array = info.Split(new char[]
 					{
 						'/'
 					});
@@ -643,13 +643,13 @@ namespace QLTK_Gốc
 					idLogin = i;
 					break;
 				}
-				if (dataServerNap.ContainsKey(text))
+				if (dataServerNap.ContainsKey(server))
 				{
-					dataServerNap[text] += 1;
+					dataServerNap[server] += 1;
 				}
 				else
 				{
-					dataServerNap.Add(text, 1);
+					dataServerNap.Add(server, 1);
 				}
 			}
 			if (idLogin != -1)
@@ -673,30 +673,30 @@ namespace QLTK_Gốc
 				{
 					continue;
 				}
-				string text3 = Convert.ToString(vServer);
-				if (text3 == "Vũ trụ 8" || text3 == "Vũ trụ 9" || text3 == "Vũ trụ 10")
+				string server = Convert.ToString(vServer);
+				if (server == "Vũ trụ 8" || server == "Vũ trụ 9" || server == "Vũ trụ 10")
 				{
-					text3 = "Vũ trụ 8 9 10";
+					server = "Vũ trụ 8 9 10";
 				}
-				if (dataServerRut.ContainsKey(text3) && dataServerRut[text3] >= luongRut)
+				if (dataServerRut.ContainsKey(server) && dataServerRut[server] >= luongRut)
 				{
 					continue;
 				}
-				string text4 = Convert.ToString(vInfo);
-				if (string.IsNullOrEmpty(text4))
+				string info = Convert.ToString(vInfo);
+				if (string.IsNullOrEmpty(info))
 				{
 					if (!CheckOnlineRut(i))
 					{
 						idLogin = i;
 						break;
 					}
-					if (dataServerRut.ContainsKey(text3))
+					if (dataServerRut.ContainsKey(server))
 					{
-						dataServerRut[text3] += 1;
+						dataServerRut[server] += 1;
 					}
 					else
 					{
-						dataServerRut.Add(text3, 1);
+						dataServerRut.Add(server, 1);
 					}
 					continue;
 				}
@@ -704,12 +704,12 @@ namespace QLTK_Gốc
 				long thoi;
 				try
 				{
-					string[] array2 = text4.Split(new char[]
+					string[] array = info.Split(new char[]
 					{
 						'/'
 					});
-					thoi = long.Parse(array2[0].Replace(".", ""));
-					vang = long.Parse(array2[1].Replace(".", ""));
+					thoi = long.Parse(array[0].Replace(".", ""));
+					vang = long.Parse(array[1].Replace(".", ""));
 				}
 				catch (Exception)
 				{
@@ -724,13 +724,13 @@ namespace QLTK_Gốc
 					idLogin = i;
 					break;
 				}
-				if (dataServerRut.ContainsKey(text3))
+				if (dataServerRut.ContainsKey(server))
 				{
-					dataServerRut[text3] += 1;
+					dataServerRut[server] += 1;
 				}
 				else
 				{
-					dataServerRut.Add(text3, 1);
+					dataServerRut.Add(server, 1);
 				}
 			}
 			if (idLogin != -1)
@@ -772,10 +772,10 @@ namespace QLTK_Gốc
 					{
 						continue;
 					}
-					Process process2 = list.FirstOrDefault((Process p) => p.Id == int.Parse(dgvAccNap.Rows[i].Cells[13].Value.ToString()));
-					if (process2 != null && process2.MainWindowHandle != IntPtr.Zero)
+					Process process = list.FirstOrDefault((Process p) => p.Id == int.Parse(dgvAccNap.Rows[i].Cells[13].Value.ToString()));
+					if (process != null && process.MainWindowHandle != IntPtr.Zero)
 					{
-						SetWindowText(process2.MainWindowHandle, "[NAP]" + (1000 + i));
+						SetWindowText(process.MainWindowHandle, "[NAP]" + (1000 + i));
 					}
 				}
 				for (int i = 0; i < dgvAccRut.Rows.Count; i++)
@@ -784,10 +784,10 @@ namespace QLTK_Gốc
 					{
 						continue;
 					}
-					Process process3 = list.FirstOrDefault((Process p) => p.Id == int.Parse(dgvAccRut.Rows[i].Cells[13].Value.ToString()));
-					if (process3 != null && process3.MainWindowHandle != IntPtr.Zero)
+					Process process = list.FirstOrDefault((Process p) => p.Id == int.Parse(dgvAccRut.Rows[i].Cells[13].Value.ToString()));
+					if (process != null && process.MainWindowHandle != IntPtr.Zero)
 					{
-						SetWindowText(process3.MainWindowHandle, "[RUT]" + (1000 + i));
+						SetWindowText(process.MainWindowHandle, "[RUT]" + (1000 + i));
 					}
 				}
 			}
